@@ -1,0 +1,5 @@
+// Listed in RobotAI.Properties; nothing reads a member of it yet.
+[System.Serializable]
+public class NavAgentProperty
+{
+}
