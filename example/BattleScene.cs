@@ -102,11 +102,10 @@ public class BattleScene : ExampleScene
             humanoid.GunsLists[i] = Make("Gun " + i, weapon.transform, Vector3.zero);
             humanoid.LeftIks[i] = Make("Left hand target " + i, weapon.transform, new Vector3(0, 0, 0.4f)).transform;
         }
-        // The hand that grabs traffic cars; its trigger is the humanoid's BoxCollider.
-        var hand = enemy.HumanoidAI.AddComponent<HandPickUp>();
-        enemy.HumanoidAI.AddComponent<BoxCollider>();
+        var hand = Make<HandPickUp>("Hand", enemy.HumanoidAI.transform, new Vector3(0.5f, 1.5f, 0.5f));
+        hand.gameObject.AddComponent<BoxCollider>();
         hand.ParentAnim = enemy.HumanoidAIAnim;
-        hand.Ref = Make("Hold point", enemy.HumanoidAI.transform, new Vector3(0, 3, 1)).transform;
+        hand.Ref = Make("Hold point", hand.transform, new Vector3(0, 1.5f, 0.5f)).transform;
         return enemy;
     }
 
@@ -124,12 +123,12 @@ public class BattleScene : ExampleScene
     }
 
     /// <summary>The copy of a prefab that a spawner or a script made: a root of the scene.</summary>
-    public static T Spawned<T>(string name = null) =>
-        FrameLoop.Objects.Where(o => o.transform.parent == null && (name == null || o.name == name + "(Clone)"))
-            .Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+    static T Spawned<T>() =>
+        FrameLoop.Objects.Where(o => o.transform.parent == null).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 
     public RobotAI Enemy => Spawned<RobotAI>();
     public HumanoidAI Humanoid => Enemy.HumanoidAI.GetComponent<HumanoidAI>();
+    public GameObject Hand => FrameLoop.Objects.First(o => o.name == "Hand" && o.transform.root == Enemy.transform);
     public RobotBikeController Bike => Spawned<RobotBikeController>();
     public GameObject Vehicle => Vehicles[PlayerPrefs.GetInt("SelectedHorse")];
 
@@ -144,8 +143,8 @@ public class BattleScene : ExampleScene
                 (Robot.activeSelf ? Robot : Vehicle).transform.position = new Vector3(Number(words[1]), 0, Number(words[2]));
                 break;
             case "grab":
-                if (Enemy.HumanoidAI.GetComponent<BoxCollider>().enabled)
-                    Enemy.HumanoidAI.SendMessage("OnTriggerEnter", TrafficCar.GetComponent<Collider>());
+                if (Hand.GetComponent<BoxCollider>().enabled)
+                    Hand.SendMessage("OnTriggerEnter", TrafficCar.GetComponent<Collider>());
                 break;
             case "throw": Enemy.HumanoidAIAnim.Play("car throw", 2, 0); break;
             case "aim": Enemy.HumanoidAIAnim.Play("rifle idle", 1, 0); break;

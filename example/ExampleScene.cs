@@ -21,16 +21,16 @@ public abstract class ExampleScene
 
     public abstract string State();
 
-    protected static GameObject Make(string name, Transform parent, Vector3 position)
+    protected static GameObject Make(string name, Transform parent, Vector3 localPosition)
     {
         var go = new GameObject(name);
         go.transform.parent = parent;
-        go.transform.position = position;
+        go.transform.localPosition = localPosition;
         return go;
     }
 
-    protected static T Make<T>(string name, Transform parent, Vector3 position) where T : Component =>
-        Make(name, parent, position).AddComponent<T>();
+    protected static T Make<T>(string name, Transform parent, Vector3 localPosition) where T : Component =>
+        Make(name, parent, localPosition).AddComponent<T>();
 
     protected static string OnOff(bool on) => on ? "on" : "off";
 }

@@ -41,9 +41,9 @@ public class EnemyTests
         scene.Command(new[] { "grab" });
         GameObject wreck = FrameLoop.Objects.Single(o => o.name == "Wreck(Clone)");
         Assert.False(scene.TrafficCar.activeSelf);
-        Assert.Same(scene.Enemy.HumanoidAI.transform, wreck.transform.parent);
-        Assert.Equal(3, wreck.transform.localPosition.y, 4);
-        Assert.False(scene.Enemy.HumanoidAI.GetComponent<BoxCollider>().enabled);
+        Assert.Same(scene.Hand.transform, wreck.transform.parent);
+        Assert.Equal("(0.00, 1.50, 0.50)", wreck.transform.localPosition.ToString());
+        Assert.False(scene.Hand.GetComponent<BoxCollider>().enabled);
 
         scene.Command(new[] { "throw" });
         FrameLoop.Run(0.15f);
