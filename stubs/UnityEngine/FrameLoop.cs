@@ -112,7 +112,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => 1f / 60 * timeScale;
-        public static float time => (float)FrameLoop.now;
     }
 
     public enum KeyCode { LeftArrow, RightArrow }

@@ -176,7 +176,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
         internal Component Copy() => (Component)MemberwiseClone();
         internal virtual void Activated(bool on) { }
