@@ -166,6 +166,7 @@ public class BattleScene : ExampleScene
     public override string State()
     {
         RobotAI enemy = Enemy;
+        HumanoidAI humanoid = enemy?.HumanoidAI.GetComponent<HumanoidAI>();
         RobotBikeController bike = Bike;
         GameObject wreck = FrameLoop.Objects.FirstOrDefault(o => o.name == "Wreck(Clone)");
         GameObject form = Robot.activeSelf ? Robot : Vehicle.activeSelf ? Vehicle : Player.GenericObj;
@@ -173,8 +174,8 @@ public class BattleScene : ExampleScene
         return
             "enemy: " + (enemy == null ? "gone" : enemy.TransformState + (enemy.dead ? " (dead)" : "") + " at " + enemy.transform.position +
                 ", distance " + Vector3.Distance(enemy.transform.position, enemy.Target.position).ToString("F2", CultureInfo.InvariantCulture) +
-                ", target " + enemy.Target.name + ", shooting " + OnOff(Humanoid.shoot) +
-                ", weapon shown " + Array.FindIndex(Humanoid.WeaponLists, w => w.activeSelf)) + "\n" +
+                ", target " + enemy.Target.name + ", shooting " + OnOff(humanoid.shoot) +
+                ", weapon shown " + Array.FindIndex(humanoid.WeaponLists, w => w.activeSelf)) + "\n" +
             "projectiles fired: enemy " + FrameLoop.Objects.Count(o => o.name == "Bullet(Clone)") +
                 ", bike " + FrameLoop.Objects.Count(o => o.name == "Bike bullet(Clone)") + "\n" +
             "grabbed car: " + (wreck == null ? "none" : (wreck.transform.parent ? "held" : "thrown") + " at " + wreck.transform.position +
