@@ -189,7 +189,7 @@ public class RandomCityGenerator : MonoBehaviour
 		else if (CurrentCityColor == CityColorTypes.White)
 			CurrentCityColor = CityColorTypes.Gray;
 		else if (CurrentCityColor == CityColorTypes.Gray)
-			CurrentCityColor = CityColorTypes.Green;
+			CurrentCityColor = CityColorTypes.Normal;
 
 
 		GenerateRandomCity ();
@@ -349,11 +349,11 @@ public class RandomCityGenerator : MonoBehaviour
         CityLayoutGrid = new List<int[]>();
 
 		//Create the layout grid -- The city is constructed in a grid layout where the contents of each space can be manipulated to customize city layout
-		for (int i =0; i<Collums; i++) 
+		for (int i =0; i<Rows; i++) 
 		{
-			// The outer list has one entry per Collums, and each array holds Rows cells that start
+			// The outer list has one entry per Rows, and each array holds Collums cells that start
 			// at 0 (block).
-			int[] temp = new int[Rows];
+			int[] temp = new int[Collums];
 			CityLayoutGrid.Add (temp);
 		}
         #endregion

@@ -14,13 +14,14 @@ public class RobotBikeController : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Between 10 and 30 units from the target the bike neither turns nor moves. Within 10 it
-        // aims and fires one second later.
+        // aims and fires one second later, once a second while it stays there.
         if (Vector3.Distance(transform.position, Target.transform.position) < 10 && dead==false) {
             // Using the bike's own height makes LookAt turn only about the vertical axis, so the
             // bike never tilts.
             Vector3 lookPos = new Vector3(Target.transform.position.x, transform.position.y, Target.transform.position.z);
             transform.LookAt(lookPos);
-            Invoke("LaunchWeapon", 1);
+            if (!IsInvoking("LaunchWeapon"))
+                Invoke("LaunchWeapon", 1);
         }
         
         if (Vector3.Distance(transform.position, Target.transform.position) > 30 && dead == false) {

@@ -77,12 +77,10 @@ public class modeSelection_323 : MonoBehaviour
     if (Input.GetKeyDown(KeyCode.RightArrow))
     {
             ShowNext();
-            GetComponent<AudioSource>().PlayOneShot(buttonSound);
         }
 
     if (Input.GetKeyDown(KeyCode.LeftArrow))
     {
-            GetComponent<AudioSource>().PlayOneShot(buttonSound);
             ShowPrevious();
         }
 }

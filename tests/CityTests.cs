@@ -63,18 +63,15 @@ public class CityTests
     }
 
     [Fact]
-    public void Cycling_colour_builds_from_each_colours_arrays_and_green_from_none()
+    public void Cycling_colour_builds_from_each_colours_arrays_and_wraps_to_normal()
     {
         RandomCityGenerator city = Started();
-        foreach (string colour in new[] { "Blue", "Red", "Dark", "Yellow", "White", "Gray" })
+        foreach (string colour in new[] { "Blue", "Red", "Dark", "Yellow", "White", "Gray", "" })
         {
             city.CycleCityColor();
-            Assert.Equal(colour, city.CurrentCityColor.ToString());
+            Assert.Equal(colour == "" ? "Normal" : colour, city.CurrentCityColor.ToString());
             Assert.Equal(new[] { colour + "CityBlocksPrefabs", colour + "CityIntersectionsPrefabs", colour + "CityStreetsPrefabs" }, Arrays(city));
         }
-        city.CycleCityColor();
-        Assert.Equal(CityColorTypes.Green, city.CurrentCityColor);
-        Assert.Empty(city.CityGOs);
     }
 
     [Fact]
@@ -114,7 +111,7 @@ public class CityTests
         city.SetupCityOptions(CityColorTypes.Red, CityEnvironmentTypes.Ground, LayoutGridSizeTypes.Medium_8x8, true, 5, 7);
         Assert.Equal((5, 7), (city.Rows, city.Collums));
         city.GenerateRandomCity();
-        Assert.Equal("31131\n20020\n20020\n31131\n20020\n20020\n31131\n", city.CityLayoutString);
+        Assert.Equal("3113113\n2002002\n2002002\n3113113\n2002002\n", city.CityLayoutString);
         Assert.Equal(new[] { "RedCityBlocksPrefabs", "RedCityIntersectionsPrefabs", "RedCityStreetsPrefabs" }, Arrays(city));
     }
 

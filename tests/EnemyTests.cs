@@ -191,7 +191,9 @@ public class EnemyTests
         Assert.Equal(0, Shots("Bike bullet"));
         Assert.Equal(1, bike.transform.forward.x, 3);
         FrameLoop.Run(0.2f);
-        Assert.True(Shots("Bike bullet") > 0);
+        Assert.Equal(1, Shots("Bike bullet"));
+        FrameLoop.Run(1);
+        Assert.Equal(2, Shots("Bike bullet"));
 
         bike.offthis_obj();
         Assert.False(bike.gameObject.activeSelf);

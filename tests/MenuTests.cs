@@ -75,10 +75,10 @@ public class MenuTests
         Assert.Single(scene.Audio.PlayedClips);
         FrameLoop.Press(KeyCode.RightArrow);
         FrameLoop.Step();
-        Assert.Equal(3, scene.Audio.PlayedClips.Count);
+        Assert.Equal(2, scene.Audio.PlayedClips.Count);
         FrameLoop.Press(KeyCode.LeftArrow);
         FrameLoop.Step();
-        Assert.Equal(5, scene.Audio.PlayedClips.Count);
+        Assert.Equal(3, scene.Audio.PlayedClips.Count);
         Assert.All(scene.Audio.PlayedClips, clip => Assert.Same(scene.Menu.buttonSound, clip));
     }
 }

@@ -216,6 +216,7 @@ namespace UnityEngine
         internal override void Cloned() => awoken = started = false;
 
         public void Invoke(string methodName, float time) => FrameLoop.invokes.Add((this, methodName, FrameLoop.now + time));
+        public bool IsInvoking(string methodName) => FrameLoop.invokes.Exists(i => i.owner == this && i.method == methodName);
 
         public void StartCoroutine(IEnumerator routine) => FrameLoop.Resume(this, routine);
 
