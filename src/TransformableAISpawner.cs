@@ -3,25 +3,10 @@ using UnityEngine;
 /// <summary>
 /// Spawns a RobotAI enemy from its prefab at this spawner and sends it after Target.
 /// </summary>
-public class TransformableAISpawner : MonoBehaviour
+public class TransformableAISpawner : EnemySpawner<RobotAI>
 {
-	public Transform Target;
-	public RobotAI AIPrefab;
-
-	RobotAI spawned;
-
-	void Start()
+	protected override void SetTarget(RobotAI enemy, Transform target)
 	{
-		spawned = Instantiate(AIPrefab, transform.position, transform.rotation);
-		spawned.gameObject.SetActive(true);
-		spawned.Target = Target;
-	}
-
-	// Called when the player changes form, so the enemy chases the form that is now active.
-	public void SwitchTarget(GameObject target)
-	{
-		Target = target.transform;
-		if (spawned)
-			spawned.Target = Target;
+		enemy.Target = target;
 	}
 }
