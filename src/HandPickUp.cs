@@ -38,7 +38,7 @@ public class HandPickUp : MonoBehaviour {
 		// The traffic car is swapped for a new instance of its DeadIts object at the same pose,
 		// held at Ref's local pose. The original is deactivated below.
 		Car = col.gameObject.GetComponent<TSSimpleCar>().DeadIts;
-        Car = Instantiate(Car, col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+        Car = Instantiate(Car, col.gameObject.transform.position, col.gameObject.transform.rotation);
 
         Car.GetComponent<Rigidbody>().useGravity = false;
         Car.transform.parent = this.gameObject.transform;

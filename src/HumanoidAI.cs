@@ -130,7 +130,7 @@ public class HumanoidAI : MonoBehaviour
 		{
         
             Vector3 vectors = GunsLists[CurrentWeapon].transform.eulerAngles;
-            Quaternion qs = Quaternion.identity;
+            Quaternion qs;
          
             //if the target is traffic car, don't use target offset (otherwise our gun object nay shoot above traffic car)
 			if(Target.GetComponent<RCC_CarControllerV3>())
@@ -147,8 +147,7 @@ public class HumanoidAI : MonoBehaviour
             // Pitch and yaw come from the look rotation. The gun keeps its own roll (z).
             vectors.x = qs.eulerAngles.x;
             vectors.y = qs.eulerAngles.y;
-            Quaternion target = Quaternion.Euler(vectors);
-            GunsLists[CurrentWeapon].transform.rotation = target;
+            GunsLists[CurrentWeapon].transform.rotation = Quaternion.Euler(vectors);
 		}
 		else
 		{

@@ -353,8 +353,7 @@ public class RandomCityGenerator : MonoBehaviour
 		{
 			// The outer list has one entry per Rows, and each array holds Collums cells that start
 			// at 0 (block).
-			int[] temp = new int[Collums];
-			CityLayoutGrid.Add (temp);
+			CityLayoutGrid.Add (new int[Collums]);
 		}
         #endregion
 
@@ -606,7 +605,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 p = new Vector3 (cityTransform.position.x - (rowNum * CityScale.x), 0, cityTransform.position.z - (collumNum*CityScale.x));
 
 		//Generate random prefab from list
-		int num = (int)(float)Random.Range (0, goPrefabList.Length - 1);
+		int num = Random.Range (0, goPrefabList.Length - 1);
 		// The int overload of Random.Range excludes its max, so num is 0 to Length-2. The
 		// second-to-last index then gives half its share to the last one. With Length 4, the
 		// chances are 1/3, 1/3, 1/6 and 1/6.
@@ -647,7 +646,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 p = new Vector3 (cityTransform.position.x - (rowNum * CityScale.x), 0, cityTransform.position.z - (collumNum*CityScale.x));
 
 		//Generate random prefab from list
-		int num = (int)(float)Random.Range (0, goPrefabList.Length - 1);
+		int num = Random.Range (0, goPrefabList.Length - 1);
 		if (num == goPrefabList.Length - 2 && Random.Range (0, 100) < 50)
 			num++;
 
@@ -679,7 +678,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 p = new Vector3 (cityTransform.position.x - (rowNum * CityScale.x), 0, cityTransform.position.z - (collumNum*CityScale.x));
 
 		//Generate random prefab from list
-		int num = (int)(float)Random.Range (0, goPrefabList.Length - 1);
+		int num = Random.Range (0, goPrefabList.Length - 1);
 		if (num == goPrefabList.Length - 2 && Random.Range (0, 100) < 50)
 			num++;
 
@@ -708,21 +707,19 @@ public class RandomCityGenerator : MonoBehaviour
 		numberOfCityBlocksGenerated++;
 
 		// The int overload returns 1, 2 or 3 (max exclusive), which becomes a yaw of -90, 0 or 90.
-		float randomRotationInt = Random.Range (1, 4);
+		int randomRotationInt = Random.Range (1, 4);
 		float randomRotation = 0f;
 		// In outer space only, blocks have a 25% chance of a 180 degree roll about z, which turns
 		// them upside down.
 		float randomRotationSpace = 0f;
 
-		int tempInt = (int)randomRotationInt;
-
-		if (tempInt == 1)
+		if (randomRotationInt == 1)
 			randomRotation = -90;
-		else if (tempInt == 2)
+		else if (randomRotationInt == 2)
 			randomRotation = 0;
-		else if (tempInt == 3)
+		else if (randomRotationInt == 3)
 			randomRotation = 90;
-		else if (tempInt == 4)
+		else if (randomRotationInt == 4)
 			randomRotation = 180;
 
 		//RANDOMLY FLIP TOPOSPITE DIRECTIONS FOR VARIETY
@@ -737,7 +734,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 p = new Vector3 (cityTransform.position.x - (rowNum * CityScale.x), 0, cityTransform.position.z - (collumNum*CityScale.x));
 
 		//Generate random prefab from list
-		int num = (int)(float)Random.Range (0, goPrefabList.Length - 1);
+		int num = Random.Range (0, goPrefabList.Length - 1);
 		if (num == goPrefabList.Length - 2 && Random.Range (0, 100) < 50)
 			num++;
 

@@ -82,8 +82,7 @@ public class RobotAI : MonoBehaviour
     // Each frame the robot covers 6 * deltaTime of the remaining angle, e.g. 10% per frame at 60
     // fps.
     euler.y = Mathf.LerpAngle(transform.eulerAngles.y, euler.y, 6 * Time.deltaTime);
-    Quaternion target = Quaternion.Euler(euler);
-    transform.rotation = target;
+    transform.rotation = Quaternion.Euler(euler);
     }
 
 	/**

@@ -41,8 +41,7 @@ public class RobotBikeController : MonoBehaviour {
     public void Die() {
         this.gameObject.SetActive(false);
         dead = true;
-        GameObject newAI = null;
-        newAI = Instantiate(DeadAI, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject newAI = Instantiate(DeadAI, this.transform.position, this.transform.rotation);
         foreach (Rigidbody rb in newAI.GetComponentsInChildren<Rigidbody>())
         {
             // The wreckage is pushed the way the target faces, not away from it.
