@@ -673,7 +673,7 @@ public class RandomCityGenerator : MonoBehaviour
 		
 		numberOfVertStreetsGenerated++;
 		
-		Quaternion rot = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+		Quaternion rot = Quaternion.identity;
 
 		Vector3 p = new Vector3 (cityTransform.position.x - (rowNum * CityScale.x), 0, cityTransform.position.z - (collumNum*CityScale.x));
 
