@@ -18,8 +18,8 @@ public class HumanoidAI : MonoBehaviour
 	//Left ik targets for two handed guns like rifle
 	public Transform[] 						LeftIks;
 	
-	//Gun obj initial posititons
-	private Quaternion[]					IniPositions;
+	//Gun obj initial rotations
+	private Quaternion[]					IniRotations;
 	
 	private int								CurrentWeapon;
 	
@@ -30,17 +30,17 @@ public class HumanoidAI : MonoBehaviour
 
 
 	/// <summary>
-	/// IniPositions is sized from WeaponLists but filled from GunsLists, so GunsLists needs at
+	/// IniRotations is sized from WeaponLists but filled from GunsLists, so GunsLists needs at
 	/// least as many entries. Target is copied from RoboParent only here; this class never reads it
 	/// again.
 	/// </summary>
 	void Awake()
 	{
-		//Gun Obj initial roations
-		IniPositions = new Quaternion[WeaponLists.Length];
-		for(int i = 0; i < IniPositions.Length; i++)
+		//Gun Obj initial rotations
+		IniRotations = new Quaternion[WeaponLists.Length];
+		for(int i = 0; i < IniRotations.Length; i++)
 		{
-			IniPositions[i] = GunsLists[i].transform.localRotation;
+			IniRotations[i] = GunsLists[i].transform.localRotation;
 		}
 		
 		//Target takes target from robo parent
@@ -129,7 +129,7 @@ public class HumanoidAI : MonoBehaviour
 		if(shoot)
 		{
         
-            Vector3 vectors = GunsLists[CurrentWeapon].transform.eulerAngles;
+            Vector3 euler = GunsLists[CurrentWeapon].transform.eulerAngles;
             Quaternion qs;
          
             //if the target is traffic car, don't use target offset (otherwise our gun object nay shoot above traffic car)
@@ -145,14 +145,14 @@ public class HumanoidAI : MonoBehaviour
 			}
 
             // Pitch and yaw come from the look rotation. The gun keeps its own roll (z).
-            vectors.x = qs.eulerAngles.x;
-            vectors.y = qs.eulerAngles.y;
-            GunsLists[CurrentWeapon].transform.rotation = Quaternion.Euler(vectors);
+            euler.x = qs.eulerAngles.x;
+            euler.y = qs.eulerAngles.y;
+            GunsLists[CurrentWeapon].transform.rotation = Quaternion.Euler(euler);
 		}
 		else
 		{
             //ini rotation for when we are not firing
-            GunsLists[CurrentWeapon].transform.localRotation = IniPositions[CurrentWeapon];
+            GunsLists[CurrentWeapon].transform.localRotation = IniRotations[CurrentWeapon];
 		}
 	}
 	
